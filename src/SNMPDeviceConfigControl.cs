@@ -923,6 +923,9 @@ namespace SNMPDeviceConfigControl
 			if ( listViewDevices.SelectedItems.Count == 0 && listViewDevices.FocusedItem != null)
 			{
 				item = listViewDevices.FocusedItem;
+				item1[0] = item;
+				name = item.Text + "  ";
+				count = 1;
 			} 
 			else 
 			{
@@ -956,8 +959,6 @@ namespace SNMPDeviceConfigControl
 			Remove remove = new Remove(name);
 			if (remove.ShowDialog(this) == DialogResult.OK)			
 			{	
-					// When the focused item was chosen above, count stays 0, so the confirmation
-					// is shown but nothing is removed.
 					for ( int i = 0; i < count; i++ )
 					{		
 						if ( selectedItem_Number == 0 || !bMenulItemClick)

@@ -1,0 +1,269 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using System.Xml;
+using Xunit;
+
+namespace SNMPDeviceConfigControl.Tests
+{
+	public class PageTests
+	{
+		private static string Device(string name, string address, string obj, string description, string mib = "", int configured = 0)
+		{
+			return "<SNMPDevice DeviceName=\"" + name + "\" Address=\"" + address + "\" DeviceObj=\"" + obj + "\" Description=\"" + description
+				+ "\" MIB=\"" + mib + "\" Configured=\"" + configured + "\" DeviceType=\"Router\" SNMPVersion=\"2\" DevicePort=\"161\" CommTimeOut=\"1000\""
+				+ " PingRate=\"0\" CommRetries=\"0\" Community=\"public\" MIBFilter=\"\" MaxItemsPerMsg=\"0\" Listen=\"0\" ReadOnly=\"0\""
+				+ " WriteOnly=\"0\" ReadWrite=\"0\" Notify=\"0\" Deprecated=\"0\" Obsolete=\"0\"/>";
+		}
+
+		private static readonly string TwoDevices = "<SNMP>" + Device("Router1", "192.0.2.1", "1.3.6.1.4.1.9.1.1", "Core router", "", -1)
+			+ Device("Switch5", "192.0.2.5", "1.3.6.1.4.1.9.5", "Edge switch") + "</SNMP>";
+
+		private static XmlElement Saved(PageRun run, string address)
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml(run.Dat);
+			return (XmlElement)doc.SelectSingleNode("//SNMPDevice[@Address='" + address + "']");
+		}
+
+		[Fact]
+		public void StartLoadsTheDataFileIntoTheListAndSavesItBack()
+		{
+			string mibs = "{dir}/Devices/SAMPLE-MIB.txt&#xD;&#xA;{dir}/Devices/MISSING-MIB";
+			string dat = "<SNMP>" + Device("Router1", "192.0.2.1", "1.3.6.1.4.1.9.1.1", "", mibs, -1)
+				+ Device("Switch5", "192.0.2.5", "1.3.6.1.4.1.9.5", "Edge switch", "{dir}/Devices/SAMPLE-MIB.txt")
+				+ Device("Renamed", "192.0.2.1", "1.3.6.1.4.1.9.1.2", "Filled in") + "</SNMP>";
+			PageRun.Run(dat, run =>
+			{
+				Assert.Equal(2, run.List.Items.Count);
+				Assert.Equal(new[] { "Router1", "Yes", "192.0.2.1", "1.3.6.1.4.1.9.1.2", "Filled in" }, run.Row(run.Item("192.0.2.1").Index));
+				Assert.Equal(new[] { "Switch5", "No", "192.0.2.5", "1.3.6.1.4.1.9.5", "Edge switch" }, run.Row(run.Item("192.0.2.5").Index));
+				Assert.Contains(run.Messages, m => m.Contains("MISSING-MIB"));
+
+				Assert.Equal(2, run.Dat.Split(new[] { "<SNMPDevice" }, StringSplitOptions.None).Length - 1);
+				XmlElement router = Saved(run, "192.0.2.1");
+				Assert.Equal(run.Dir + "/Devices/SAMPLE-MIB.txt", router.GetAttribute("MIB"));
+				Assert.Equal("1.3.6.1.4.1.9.1.2", router.GetAttribute("DeviceObj"));
+				Assert.Equal("Filled in", router.GetAttribute("Description"));
+			});
+		}
+
+		[Fact]
+		public void ClickingAColumnHeaderSortsByItAndASecondClickReverses()
+		{
+			string dat = "<SNMP>" + Device("Bravo", "192.0.2.2", "1.2", "b") + Device("Alpha", "192.0.2.3", "1.3", "a")
+				+ Device("Charlie", "192.0.2.1", "1.1", "c") + "</SNMP>";
+			PageRun.Run(dat, run =>
+			{
+				Func<string> names = () => run.List.Items[0].Text + " " + run.List.Items[1].Text + " " + run.List.Items[2].Text;
+				PageRun.Raise(run.List, "OnColumnClick", new ColumnClickEventArgs(2));
+				Assert.Equal("Charlie Bravo Alpha", names());
+				PageRun.Raise(run.List, "OnColumnClick", new ColumnClickEventArgs(0));
+				Assert.Equal("Alpha Bravo Charlie", names());
+				PageRun.Raise(run.List, "OnColumnClick", new ColumnClickEventArgs(0));
+				Assert.Equal("Charlie Bravo Alpha", names());
+			});
+		}
+
+		private static Action<Form> DiscoverRange(string start, string end)
+		{
+			return form =>
+			{
+				PageRun.Find<TextBox>(form, "textBoxStart").Text = start;
+				PageRun.Find<TextBox>(form, "textBoxEnd").Text = end;
+				PageRun.Find<NumericUpDown>(form, "numericTimeout").Value = 10;
+				PageRun.Find<TextBox>(form, "textBoxCommunity").Text = "public";
+				PageRun.Click(form, "buttonOK");
+			};
+		}
+
+		[Fact]
+		public void DiscoveryListsAndSavesTheDevicesThatAnswerInTheRangeOnTheCommunity()
+		{
+			PageRun.Run(TwoDevices, run =>
+			{
+				Button discover = (Button)run.Field("button1");
+				int completeShown = 0;
+				run.Then(DiscoverRange("192.0.2.1", "192.0.2.20"));
+				run.Then(form =>
+				{
+					Assert.IsType<DiscoverCompleteDialog>(form);
+					completeShown++;
+					PageRun.Find<CheckBox>(form, "checkBoxDoNotShow").Checked = true;
+					PageRun.Click(form, "buttonOK");
+				});
+				discover.PerformClick();
+
+				Assert.Equal(1, completeShown);
+				Assert.Equal(new[] { "Switch10", "Yes", "192.0.2.10", "1.3.6.1.4.1.11.2.3.7.11", "Floor switch" }, run.Row(run.Item("192.0.2.10").Index));
+				Assert.NotNull(run.Item("192.0.2.1"));
+				Assert.Null(run.Item("192.0.2.12"));
+				Assert.Null(run.Item("192.0.2.40"));
+				Assert.Equal("Switch10", Saved(run, "192.0.2.10").GetAttribute("DeviceName"));
+				Assert.Null(Saved(run, "192.0.2.12"));
+				Assert.True(run.Page.ParentForm.ParentForm.Visible);
+
+				// The dialog opens with the range it sent; "Do not show this again" holds.
+				string shownStart = null;
+				run.Then(form =>
+				{
+					shownStart = PageRun.Find<TextBox>(form, "textBoxStart").Text;
+					DiscoverRange("192.0.2.30", "192.0.2.45")(form);
+				});
+				discover.PerformClick();
+				Assert.Equal("192.0.2.1", shownStart);
+				Assert.NotNull(run.Item("192.0.2.40"));
+				Assert.Equal(1, completeShown);
+			});
+		}
+
+		[Fact]
+		public void DiscoveryRefusesAMalformedAddressAndKeepsTheDialogOpen()
+		{
+			PageRun.Run(TwoDevices, run =>
+			{
+				bool reopened = false;
+				run.Then(DiscoverRange("192.0.2", "192.0.2.20"));
+				run.Then(form =>
+				{
+					reopened = form is Discover;
+					PageRun.Click(form, "buttonCancel");
+				});
+				((Button)run.Field("button1")).PerformClick();
+
+				Assert.True(reopened);
+				Assert.Single(run.Messages);
+				IPRange range = (IPRange)run.Field("range");
+				Assert.Equal(0, range.StartOctet1);
+				Assert.Equal(2, run.List.Items.Count);
+			});
+		}
+
+		[Fact]
+		public void ImportTakesTheSettingsOfEachAnsweringDevice()
+		{
+			PageRun.Run(TwoDevices, run =>
+			{
+				string file = Path.Combine(run.Dir, "legacy.xml");
+				File.WriteAllText(file, "<Config>"
+					+ "<CSnmpDevLink devAddr=\"192.0.2.1\" name=\"CoreRouter\" devPort=\"1161\" commTimeOut=\"20\" pingRate=\"5\" commRetries=\"2\" maxItemsPerMsg=\"20\" listen=\"-1\" readOnly=\"0\" writeOnly=\"0\" readWrite=\"-1\" notify=\"0\" deprecated=\"0\" obsolete=\"0\" community=\"public\" devMIB=\"\" devMIBFilter=\"\" description=\"Imported router\"/>"
+					+ "<CSnmpDevLink devAddr=\"192.0.2.10\" name=\"FloorSwitch\" devPort=\"abc\" commTimeOut=\"20\" pingRate=\"5\" commRetries=\"2\" maxItemsPerMsg=\"20\" listen=\"0\" readOnly=\"-1\" writeOnly=\"0\" readWrite=\"0\" notify=\"0\" deprecated=\"0\" obsolete=\"0\" community=\"public\" devMIB=\"" + run.Dir + "/Devices/SAMPLE-MIB.txt\" devMIBFilter=\"sys\" description=\"\"/>"
+					+ "<CSnmpDevLink devAddr=\"192.0.2.99\" name=\"Ghost\" devPort=\"161\" commTimeOut=\"20\" pingRate=\"5\" commRetries=\"2\" maxItemsPerMsg=\"20\" listen=\"0\" readOnly=\"0\" writeOnly=\"0\" readWrite=\"0\" notify=\"0\" deprecated=\"0\" obsolete=\"0\" community=\"public\" devMIB=\"\" devMIBFilter=\"\" description=\"none\"/>"
+					+ "</Config>");
+				run.Then(form =>
+				{
+					foreach (Control control in form.Controls)
+						if (control.GetType() == typeof(ComboBox) && ((ComboBox)control).DropDownStyle == ComboBoxStyle.DropDown)
+							control.Text = file;
+					foreach (Control control in form.Controls)
+						if (control is Button && control.Text == "Open")
+							form.BeginInvoke(new MethodInvoker(((Button)control).PerformClick));
+				});
+				((Button)run.Field("btnImportConfig")).PerformClick();
+
+				Assert.Contains(run.Messages, m => m.Contains("[192.0.2.1] already exist"));
+				Assert.Contains("Invalid port value", run.Messages);
+				Assert.Contains(run.Messages, m => m.StartsWith("Failed to import SNMP device at address [192.0.2.99]"));
+				Assert.Null(run.Item("192.0.2.99"));
+				Assert.Equal(new[] { "CoreRouter", "Yes", "192.0.2.1", "1.3.6.1.4.1.9.1.1", "Imported router" }, run.Row(run.Item("192.0.2.1").Index));
+				Assert.Equal("FloorSwitch", run.Item("192.0.2.10").Text);
+
+				XmlElement router = Saved(run, "192.0.2.1");
+				Assert.Equal("1161", router.GetAttribute("DevicePort"));
+				Assert.Equal("5", router.GetAttribute("PingRate"));
+				Assert.Equal("2", router.GetAttribute("CommRetries"));
+				Assert.Equal("-1", router.GetAttribute("ReadWrite"));
+				XmlElement floor = Saved(run, "192.0.2.10");
+				Assert.Equal("0", floor.GetAttribute("DevicePort"));
+				Assert.Equal(run.Dir + "/Devices/SAMPLE-MIB.txt", floor.GetAttribute("MIB"));
+				Assert.Equal("-1", floor.GetAttribute("Configured"));
+				Assert.Equal("Floor switch", floor.GetAttribute("Description"));
+				Assert.True(run.Page.ParentForm.ParentForm.Visible);
+			});
+		}
+
+		private static void DoubleClick(PageRun run, ListViewItem item)
+		{
+			item.Selected = true;
+			PageRun.Raise(run.List, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+			PageRun.Raise(run.List, "OnDoubleClick", EventArgs.Empty);
+		}
+
+		[Fact]
+		public void DoubleClickEditsTheDeviceAndRefusesADuplicateName()
+		{
+			PageRun.Run(TwoDevices, run =>
+			{
+				run.Then(form =>
+				{
+					Assert.Equal("192.0.2.5", PageRun.Find<TextBox>(form, "textBoxAddress").Text);
+					PageRun.Find<TextBox>(form, "textBoxDeviceName").Text = "Switch-A";
+					PageRun.Find<TextBox>(form, "textBoxDescription").Text = "Edited";
+					PageRun.Find<CheckBox>(form, "checkBoxConfigured").Checked = true;
+					PageRun.Click(form, "buttonOK");
+				});
+				DoubleClick(run, run.Item("192.0.2.5"));
+
+				Assert.Equal(new[] { "Switch-A", "Yes", "192.0.2.5", "1.3.6.1.4.1.9.5", "Edited" }, run.Row(run.Item("192.0.2.5").Index));
+				XmlElement saved = Saved(run, "192.0.2.5");
+				Assert.Equal("Switch-A", saved.GetAttribute("DeviceName"));
+				Assert.Equal("Edited", saved.GetAttribute("Description"));
+				Assert.Equal("-1", saved.GetAttribute("Configured"));
+
+				int opened = 0;
+				Action<Form> duplicate = form =>
+				{
+					opened++;
+					PageRun.Find<TextBox>(form, "textBoxDeviceName").Text = "Router1";
+					PageRun.Click(form, opened == 1 ? "buttonOK" : "buttonCancel");
+				};
+				run.Then(duplicate);
+				run.Then(duplicate);
+				run.List.SelectedItems.Clear();
+				DoubleClick(run, run.Item("192.0.2.5"));
+
+				Assert.Equal(2, opened);
+				Assert.Contains("Device Name already exists", run.Messages);
+				Assert.Equal("Switch-A", run.Item("192.0.2.5").Text);
+				Assert.Equal("Switch-A", Saved(run, "192.0.2.5").GetAttribute("DeviceName"));
+			});
+		}
+
+		[Fact]
+		public void RemoveTakesTheSelectedDevicesOrElseTheFocusedOne()
+		{
+			string dat = "<SNMP>" + Device("A", "192.0.2.1", "1.1", "a") + Device("B", "192.0.2.2", "1.2", "b")
+				+ Device("C", "192.0.2.3", "1.3", "c") + "</SNMP>";
+			PageRun.Run(dat, run =>
+			{
+				Button remove = (Button)run.Field("removeDevLink");
+				string named = null;
+				Action<Form> confirm = form =>
+				{
+					named = PageRun.Find<Label>(form, "labelDevices").Text;
+					PageRun.Click(form, "buttonOK");
+				};
+				run.Item("192.0.2.1").Selected = true;
+				run.Item("192.0.2.3").Selected = true;
+				run.Then(confirm);
+				remove.PerformClick();
+
+				Assert.Contains("A", named);
+				Assert.Contains("C", named);
+				Assert.Equal("B", ((ListViewItem)Assert.Single(run.List.Items)).Text);
+				Assert.Null(Saved(run, "192.0.2.1"));
+				Assert.Null(Saved(run, "192.0.2.3"));
+				Assert.NotNull(Saved(run, "192.0.2.2"));
+
+				run.List.SelectedItems.Clear();
+				run.List.FocusedItem = run.Item("192.0.2.2");
+				run.Then(confirm);
+				PageRun.Raise(run.List, "OnKeyDown", new KeyEventArgs(Keys.Delete));
+
+				Assert.Equal("B  ", named);
+				Assert.Empty(run.List.Items);
+				Assert.Null(Saved(run, "192.0.2.2"));
+			});
+		}
+	}
+}
