@@ -6,8 +6,8 @@ namespace SNMPDeviceConfigControl
 {
 	/// <summary>
 	/// Shows the progress of a discovery or an import. The dialog runs on the page's worker
-	/// thread while SetValue and Complete come from the UI thread, so they only store what they
-	/// are given and the dialog's own timer applies it, even when they come before it shows.
+	/// thread while SetValue and Complete come from the UI thread, so they store what they are
+	/// given and ask the dialog's thread to show it; what comes before it shows is shown on Load.
 	/// </summary>
 	public class ProgressBar : System.Windows.Forms.Form
 	{
@@ -16,8 +16,6 @@ namespace SNMPDeviceConfigControl
 		private System.Windows.Forms.ProgressBar progressBar1;
 		private System.Windows.Forms.Label labelTimeRemaining;
 		private System.Windows.Forms.Button buttonCancel;
-		private System.Windows.Forms.Timer timerUpdate;
-		private System.ComponentModel.IContainer components;
 
 		#endregion Designer Stuff
 
@@ -34,24 +32,13 @@ namespace SNMPDeviceConfigControl
 			ShowValue();
 		}
 
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if( components != null ) components.Dispose();
-			}
-			base.Dispose( disposing );
-		}
-
 		#region Component Designer generated code
 
 		private void InitializeComponent()
 		{
-			this.components = new System.ComponentModel.Container();
 			this.progressBar1 = new System.Windows.Forms.ProgressBar();
 			this.labelTimeRemaining = new System.Windows.Forms.Label();
 			this.buttonCancel = new System.Windows.Forms.Button();
-			this.timerUpdate = new System.Windows.Forms.Timer(this.components);
 			this.SuspendLayout();
 			// 
 			// progressBar1
@@ -76,11 +63,7 @@ namespace SNMPDeviceConfigControl
 			this.buttonCancel.Size = new System.Drawing.Size(75, 23);
 			this.buttonCancel.TabIndex = 0;
 			this.buttonCancel.Text = "Cancel";
-			// 
-			// timerUpdate
-			// 
-			this.timerUpdate.Interval = 100;
-			this.timerUpdate.Tick += new System.EventHandler(this.timerUpdate_Tick);
+			this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
 			// 
 			// ProgressBar
 			// 
@@ -92,36 +75,69 @@ namespace SNMPDeviceConfigControl
 			this.Controls.Add(this.buttonCancel);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.Name = "ProgressBar";
-			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+			// Kept apart from the centre of the screen, where the page's message boxes show during
+			// an import, so that windows of the two threads don't cover each other.
+			this.StartPosition = System.Windows.Forms.FormStartPosition.WindowsDefaultLocation;
 			this.Load += new System.EventHandler(this.ProgressBar_Load);
 			this.ResumeLayout(false);
 		}
 		#endregion Component Designer generated code
 
+		// The dialog runs on the page's worker thread while the page's windows live on the UI
+		// thread, so it runs a message loop of this thread's own until it closes, and never enables
+		// or disables the UI thread's windows as a modal dialog does with the windows it blocks.
+		public new DialogResult ShowDialog(IWin32Window owner)
+		{
+			Application.Run(this);
+			return this.DialogResult;
+		}
+
 		public void SetValue(int value)
 		{
 			newValue = value;
+			ShowLater();
 		}
 
 		public void Complete()
 		{
 			completed = true;
+			ShowLater();
 		}
 
+		// What came before the dialog had a window is shown now.
 		private void ProgressBar_Load(object sender, System.EventArgs e)
 		{
-			// The timer belongs to the thread that shows the dialog.
-			timerUpdate.Start();
+			ShowLater();
 		}
 
-		private void timerUpdate_Tick(object sender, System.EventArgs e)
+		private void ShowLater()
 		{
+			try
+			{
+				if (this.IsHandleCreated)
+					this.BeginInvoke(new MethodInvoker(this.ShowProgress));
+			}
+			catch (InvalidOperationException)
+			{
+				// The dialog has closed meanwhile; there is nothing left to show.
+			}
+		}
+
+		private void ShowProgress()
+		{
+			if (this.IsDisposed)
+				return;
 			ShowValue();
 			if (completed)
 			{
-				timerUpdate.Stop();
 				this.DialogResult = DialogResult.OK;
+				this.Close();
 			}
+		}
+
+		private void buttonCancel_Click(object sender, System.EventArgs e)
+		{
+			this.Close();
 		}
 
 		private void ShowValue()

@@ -141,9 +141,18 @@ namespace SNMPDeviceConfigControl.Tests
 
 		public void Dispose()
 		{
+			// The import leaves its progress thread to end by itself.
+			Thread worker = (Thread)Field("trd");
+			if (worker != null)
+				worker.Join(5000);
 			timer.Stop();
 			window.Close();
+			// The page keeps its dialogs; they go with the run, not with a finalizer in the next one.
+			foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+				form.Dispose();
 			window.Dispose();
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
 			Directory.Delete(Dir, true);
 		}
 	}

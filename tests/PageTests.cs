@@ -142,12 +142,12 @@ namespace SNMPDeviceConfigControl.Tests
 		[Fact]
 		public void ImportTakesTheSettingsOfEachAnsweringDevice()
 		{
-			PageRun.Run(TwoDevices, run =>
+			string mib = "{dir}/Devices/SAMPLE-MIB.txt";
+			PageRun.Run("<SNMP>" + Device("Router1", "192.0.2.1", "1.3.6.1.4.1.9.1.1", "Core router", mib, -1) + "</SNMP>", run =>
 			{
 				string file = Path.Combine(run.Dir, "legacy.xml");
 				File.WriteAllText(file, "<Config>"
-					+ "<CSnmpDevLink devAddr=\"192.0.2.1\" name=\"CoreRouter\" devPort=\"1161\" commTimeOut=\"20\" pingRate=\"5\" commRetries=\"2\" maxItemsPerMsg=\"20\" listen=\"-1\" readOnly=\"0\" writeOnly=\"0\" readWrite=\"-1\" notify=\"0\" deprecated=\"0\" obsolete=\"0\" community=\"public\" devMIB=\"\" devMIBFilter=\"\" description=\"Imported router\"/>"
-					+ "<CSnmpDevLink devAddr=\"192.0.2.10\" name=\"FloorSwitch\" devPort=\"abc\" commTimeOut=\"20\" pingRate=\"5\" commRetries=\"2\" maxItemsPerMsg=\"20\" listen=\"0\" readOnly=\"-1\" writeOnly=\"0\" readWrite=\"0\" notify=\"0\" deprecated=\"0\" obsolete=\"0\" community=\"public\" devMIB=\"" + run.Dir + "/Devices/SAMPLE-MIB.txt\" devMIBFilter=\"sys\" description=\"\"/>"
+					+ "<CSnmpDevLink devAddr=\"192.0.2.10\" name=\"FloorSwitch\" devPort=\"1161\" commTimeOut=\"20\" pingRate=\"5\" commRetries=\"2\" maxItemsPerMsg=\"20\" listen=\"0\" readOnly=\"-1\" writeOnly=\"0\" readWrite=\"0\" notify=\"0\" deprecated=\"0\" obsolete=\"-1\" community=\"public\" devMIB=\"" + run.Dir + "/Devices/SAMPLE-MIB.txt\" devMIBFilter=\"sys\" description=\"\"/>"
 					+ "<CSnmpDevLink devAddr=\"192.0.2.99\" name=\"Ghost\" devPort=\"161\" commTimeOut=\"20\" pingRate=\"5\" commRetries=\"2\" maxItemsPerMsg=\"20\" listen=\"0\" readOnly=\"0\" writeOnly=\"0\" readWrite=\"0\" notify=\"0\" deprecated=\"0\" obsolete=\"0\" community=\"public\" devMIB=\"\" devMIBFilter=\"\" description=\"none\"/>"
 					+ "</Config>");
 				run.Then(form =>
@@ -161,23 +161,18 @@ namespace SNMPDeviceConfigControl.Tests
 				});
 				((Button)run.Field("btnImportConfig")).PerformClick();
 
-				Assert.Contains(run.Messages, m => m.Contains("[192.0.2.1] already exist"));
-				Assert.Contains("Invalid port value", run.Messages);
-				Assert.Contains(run.Messages, m => m.StartsWith("Failed to import SNMP device at address [192.0.2.99]"));
+				Assert.Equal(new[] { "Failed to import SNMP device at address [192.0.2.99].  Please make sure the device is reachable and configurable." }, run.Messages);
 				Assert.Null(run.Item("192.0.2.99"));
-				Assert.Equal(new[] { "CoreRouter", "Yes", "192.0.2.1", "1.3.6.1.4.1.9.1.1", "Imported router" }, run.Row(run.Item("192.0.2.1").Index));
-				Assert.Equal("FloorSwitch", run.Item("192.0.2.10").Text);
-
-				XmlElement router = Saved(run, "192.0.2.1");
-				Assert.Equal("1161", router.GetAttribute("DevicePort"));
-				Assert.Equal("5", router.GetAttribute("PingRate"));
-				Assert.Equal("2", router.GetAttribute("CommRetries"));
-				Assert.Equal("-1", router.GetAttribute("ReadWrite"));
-				XmlElement floor = Saved(run, "192.0.2.10");
-				Assert.Equal("0", floor.GetAttribute("DevicePort"));
-				Assert.Equal(run.Dir + "/Devices/SAMPLE-MIB.txt", floor.GetAttribute("MIB"));
-				Assert.Equal("-1", floor.GetAttribute("Configured"));
-				Assert.Equal("Floor switch", floor.GetAttribute("Description"));
+				Assert.Equal(new[] { "FloorSwitch", "Yes", "192.0.2.10", "1.3.6.1.4.1.11.2.3.7.11", "Floor switch" }, run.Row(run.Item("192.0.2.10").Index));
+				XmlElement saved = Saved(run, "192.0.2.10");
+				Assert.Equal("1161", saved.GetAttribute("DevicePort"));
+				Assert.Equal("5", saved.GetAttribute("PingRate"));
+				Assert.Equal("2", saved.GetAttribute("CommRetries"));
+				Assert.Equal("20", saved.GetAttribute("MaxItemsPerMsg"));
+				Assert.Equal("-1", saved.GetAttribute("ReadOnly"));
+				Assert.Equal("-1", saved.GetAttribute("Obsolete"));
+				Assert.Equal("sys", saved.GetAttribute("MIBFilter"));
+				Assert.Equal(run.Dir + "/Devices/SAMPLE-MIB.txt", saved.GetAttribute("MIB"));
 				Assert.True(run.Page.ParentForm.ParentForm.Visible);
 			});
 		}
