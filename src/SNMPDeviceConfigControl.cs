@@ -519,127 +519,134 @@ namespace SNMPDeviceConfigControl
 				XmlNodeList deviceList = Root.SelectNodes("//SNMPDevice");
 				foreach ( XmlNode DevNode in deviceList)
 				{
-					XmlNamedNodeMap Atts = DevNode.Attributes;
-
-					// Each attribute is required: a missing one gives a null node, and the
-					// exception is swallowed by the catch at the end, which stops the load partway
-					// with no message.
-					string DeviceName  = Atts.GetNamedItem("DeviceName").Value;
-					string DeviceIP  = Atts.GetNamedItem("Address").Value;
-					int DevicePort  = Convert.ToInt32(Atts.GetNamedItem("DevicePort").Value);
-					int CommTimeOut = Convert.ToInt32(Atts.GetNamedItem("CommTimeOut").Value);
-					int PingRate = Convert.ToInt32(Atts.GetNamedItem("PingRate").Value);
-					int CommRetries = Convert.ToInt32(Atts.GetNamedItem("CommRetries").Value);
-					string Community = Atts.GetNamedItem("Community").Value;
-					string MIB = Atts.GetNamedItem("MIB").Value;
-					string MIBFilter = Atts.GetNamedItem("MIBFilter").Value;
-					int MaxItemsPerMsg = Convert.ToInt32(Atts.GetNamedItem("MaxItemsPerMsg").Value);
-					int Listen = Convert.ToInt32(Atts.GetNamedItem("Listen").Value);
-					int ReadOnly = Convert.ToInt32(Atts.GetNamedItem("ReadOnly").Value);
-					int WriteOnly = Convert.ToInt32(Atts.GetNamedItem("WriteOnly").Value);
-					int ReadWrite = Convert.ToInt32(Atts.GetNamedItem("ReadWrite").Value);
-					int Notify = Convert.ToInt32(Atts.GetNamedItem("Notify").Value);
-					int Deprecated = Convert.ToInt32(Atts.GetNamedItem("Deprecated").Value);
-					int Obsolete = Convert.ToInt32(Atts.GetNamedItem("Obsolete").Value);
-
-					String SNMPVersion = Atts.GetNamedItem("SNMPVersion").Value;
-					string DeviceObj = Atts.GetNamedItem("DeviceObj").Value;
-					string DeviceType = Atts.GetNamedItem("DeviceType").Value;
-					string Description = Atts.GetNamedItem("Description").Value;
-					int Configured = Convert.ToInt32(Atts.GetNamedItem("Configured").Value);
-					// -1 is the enabled value here, matching the true value of the older boolean
-					// format; any other number counts as disabled.
-					if (Configured == -1)
+					try
 					{
-						sDeviceEnabled = "Yes";
-						Configured = -1;
-					}
-					else
-						sDeviceEnabled = "No";
-					int Dirty = -1;
+						XmlNamedNodeMap Atts = DevNode.Attributes;
+
+						// Each attribute is required: a missing one gives a null node, and the catch
+						// below leaves this device out with a message.
+						string DeviceName  = Atts.GetNamedItem("DeviceName").Value;
+						string DeviceIP  = Atts.GetNamedItem("Address").Value;
+						int DevicePort  = Convert.ToInt32(Atts.GetNamedItem("DevicePort").Value);
+						int CommTimeOut = Convert.ToInt32(Atts.GetNamedItem("CommTimeOut").Value);
+						int PingRate = Convert.ToInt32(Atts.GetNamedItem("PingRate").Value);
+						int CommRetries = Convert.ToInt32(Atts.GetNamedItem("CommRetries").Value);
+						string Community = Atts.GetNamedItem("Community").Value;
+						string MIB = Atts.GetNamedItem("MIB").Value;
+						string MIBFilter = Atts.GetNamedItem("MIBFilter").Value;
+						int MaxItemsPerMsg = Convert.ToInt32(Atts.GetNamedItem("MaxItemsPerMsg").Value);
+						int Listen = Convert.ToInt32(Atts.GetNamedItem("Listen").Value);
+						int ReadOnly = Convert.ToInt32(Atts.GetNamedItem("ReadOnly").Value);
+						int WriteOnly = Convert.ToInt32(Atts.GetNamedItem("WriteOnly").Value);
+						int ReadWrite = Convert.ToInt32(Atts.GetNamedItem("ReadWrite").Value);
+						int Notify = Convert.ToInt32(Atts.GetNamedItem("Notify").Value);
+						int Deprecated = Convert.ToInt32(Atts.GetNamedItem("Deprecated").Value);
+						int Obsolete = Convert.ToInt32(Atts.GetNamedItem("Obsolete").Value);
+
+						String SNMPVersion = Atts.GetNamedItem("SNMPVersion").Value;
+						string DeviceObj = Atts.GetNamedItem("DeviceObj").Value;
+						string DeviceType = Atts.GetNamedItem("DeviceType").Value;
+						string Description = Atts.GetNamedItem("Description").Value;
+						int Configured = Convert.ToInt32(Atts.GetNamedItem("Configured").Value);
+						// -1 is the enabled value here, matching the true value of the older boolean
+						// format; any other number counts as disabled.
+						if (Configured == -1)
+						{
+							sDeviceEnabled = "Yes";
+							Configured = -1;
+						}
+						else
+							sDeviceEnabled = "No";
+						int Dirty = -1;
 				
-					//if the mib field in the configuration is empty, fall back to the default path
-					if( MIB == "" )
-					{
-						MIB = @"C:\Program Files\fentenix\opc\snmp\Devices\GENERIC_MIB-II";
-						Configured = -1;
-						sDeviceEnabled = "Enabled";
-					}
-					// keep only the mib paths that exist
-					else
-					{
-						string col = MIB;
-						int cnt = 0;
-						int validcnt = 0;
-						string newMIB = "";
-
-						// Paths may be separated by commas or line breaks; a "\r\n" pair leaves an
-						// empty entry between the two characters, which the length checks below
-						// skip.
-						string[] split = col.Split(new Char[] {',', '\r', '\n'});
-
-						foreach (string s in split)
+						//if the mib field in the configuration is empty, fall back to the default path
+						if( MIB == "" )
 						{
-							// The first pass counts the paths that exist so the second pass knows
-							// which kept path is the last one and leaves it without a trailing
-							// line break.
-							if( File.Exists(s) &&  s.Length > 0)
-								validcnt++;
+							MIB = @"C:\Program Files\fentenix\opc\snmp\Devices\GENERIC_MIB-II";
+							Configured = -1;
+							sDeviceEnabled = "Enabled";
 						}
-
-						foreach (string s in split)
+						// keep only the mib paths that exist
+						else
 						{
-							if( File.Exists(s) )
+							string col = MIB;
+							int cnt = 0;
+							int validcnt = 0;
+							string newMIB = "";
+
+							// Paths may be separated by commas or line breaks; a "\r\n" pair leaves an
+							// empty entry between the two characters, which the length checks below
+							// skip.
+							string[] split = col.Split(new Char[] {',', '\r', '\n'});
+
+							foreach (string s in split)
 							{
-								// For example, with three existing paths (validcnt 3), the first
-								// two get "\r\n" and the third is appended bare, giving
-								// "a\r\nb\r\nc".
-								if (  cnt < validcnt-1 )
-								{
-									newMIB += "" + s + "\r\n";
-								}
-								else if ( cnt == validcnt-1 )
-								{
-									newMIB += "" + s;
-								}
-
-								cnt++;
+								// The first pass counts the paths that exist so the second pass knows
+								// which kept path is the last one and leaves it without a trailing
+								// line break.
+								if( File.Exists(s) &&  s.Length > 0)
+									validcnt++;
 							}
-							else if ( s.Length != 0)
-								MessageBox.Show("" + s + "file doesnt exit!");
-						}
 
-						MIB = newMIB;
-					}
+							foreach (string s in split)
+							{
+								if( File.Exists(s) )
+								{
+									// For example, with three existing paths (validcnt 3), the first
+									// two get "\r\n" and the third is appended bare, giving
+									// "a\r\nb\r\nc".
+									if (  cnt < validcnt-1 )
+									{
+										newMIB += "" + s + "\r\n";
+									}
+									else if ( cnt == validcnt-1 )
+									{
+										newMIB += "" + s;
+									}
+
+									cnt++;
+								}
+								else if ( s.Length != 0)
+									MessageBox.Show("" + s + "file doesnt exit!");
+							}
+
+							MIB = newMIB;
+						}
 					
 
-					SNMPDevice device = new SNMPDevice(
-						DeviceName, DeviceIP, DevicePort, CommTimeOut, PingRate, CommRetries,
-						Community, MIB, MIBFilter, MaxItemsPerMsg, Listen, ReadOnly, WriteOnly,
-						ReadWrite, Notify, Deprecated, Obsolete, SNMPVersion, DeviceType, Description,
-						Configured, DeviceObj, Dirty);
+						SNMPDevice device = new SNMPDevice(
+							DeviceName, DeviceIP, DevicePort, CommTimeOut, PingRate, CommRetries,
+							Community, MIB, MIBFilter, MaxItemsPerMsg, Listen, ReadOnly, WriteOnly,
+							ReadWrite, Notify, Deprecated, Obsolete, SNMPVersion, DeviceType, Description,
+							Configured, DeviceObj, Dirty);
 
-					// The device address is the key; only the first device seen at an address is
-					// added, and only if it has a non-empty object identifier.
-					if( (SNMPDevice)addressToSNMPDevice[device.Address] == null )
-					{
-						// Only add new devices to the list once we have a valid device object
-						if ( device.DeviceObj.Length != 0 ) 
+						// The device address is the key; only the first device seen at an address is
+						// added, and only if it has a non-empty object identifier.
+						if( (SNMPDevice)addressToSNMPDevice[device.Address] == null )
 						{
-							addressToSNMPDevice[device.Address] = device;
+							// Only add new devices to the list once we have a valid device object
+							if ( device.DeviceObj.Length != 0 ) 
+							{
+								addressToSNMPDevice[device.Address] = device;
+							}
 						}
-					}
-					else
-					{
-						// A later entry at an address already in the table does not replace the
-						// first; it only updates the object identifier and fills an empty
-						// description.
-						SNMPDevice dev = (SNMPDevice)addressToSNMPDevice[device.Address];
+						else
+						{
+							// A later entry at an address already in the table does not replace the
+							// first; it only updates the object identifier and fills an empty
+							// description.
+							SNMPDevice dev = (SNMPDevice)addressToSNMPDevice[device.Address];
 
-						dev.DeviceObj = device.DeviceObj;
-						if (dev.Description.Length == 0)
-							dev.Description = device.Description;
-					}					
+							dev.DeviceObj = device.DeviceObj;
+							if (dev.Description.Length == 0)
+								dev.Description = device.Description;
+						}					
+					}
+					catch (Exception error)
+					{
+						// An entry that cannot be read is left out; the entries after it still load.
+						MessageBox.Show("Could not read a device in SNMP.dat, so it is left out: " + error.Message + "\n" + DevNode.OuterXml);
+					}
 				}
 
 				//populate list view of device
@@ -690,7 +697,7 @@ namespace SNMPDeviceConfigControl
 			
 				// The reply's first value is an XML string whose root element has an InstallPath
 				// attribute; on any failure installPath keeps its earlier value, and stays null on
-				// the first call.
+				// the first call, in which case nothing is saved.
 				string str = (string)paramOut[0];
 				XmlDocument Doc1 = new XmlDocument();
 				Doc1.LoadXml(str);
@@ -733,6 +740,10 @@ namespace SNMPDeviceConfigControl
 		// Uses SNMPDevice objects to hold the list of known devices
 		private void SaveConfig() 
 		{
+			// Without the install path the file would go to the drive root.
+			if (installPath == null)
+				throw new Exception("The SNMP server's install folder is not known.");
+
 			// Make sure file exists before trying to update it
 			string filePath = ( installPath + "\\SNMP.dat" );
 			// The file is created empty if it is missing, so later reads find it even before
@@ -855,6 +866,12 @@ namespace SNMPDeviceConfigControl
 			{
 				// Column 2 holds the device address, which is the key into addressToSNMPDevice.
 				SNMPDevice link = (SNMPDevice)addressToSNMPDevice[item.SubItems[2].Text];
+				// The dialog writes its values into link on OK, so this copy is put back on Cancel,
+				// which drops the values of a refused name too.
+				SNMPDevice unchanged = new SNMPDevice(link.DeviceName, link.Address, link.DevicePort, link.CommTimeOut, link.PingRate,
+					link.CommRetries, link.Community, link.MIB, link.MIBFilter, link.MaxItemsPerMsg, link.Listen, link.ReadOnly,
+					link.WriteOnly, link.ReadWrite, link.Notify, link.Deprecated, link.Obsolete, link.SNMPVersion, link.DeviceType,
+					link.Description, link.Configured, link.DeviceObj, link.Dirty);
 
 				// The dialog opens again after a duplicate-name error so the user can choose
 				// another name; Cancel leaves the loop.
@@ -902,6 +919,7 @@ namespace SNMPDeviceConfigControl
 					}
 					else 
 					{
+						addressToSNMPDevice[item.SubItems[2].Text] = unchanged;
 						break;
 					}
 				}
@@ -915,9 +933,9 @@ namespace SNMPDeviceConfigControl
 			this.Cursor = Cursors.WaitCursor;
 			
 			ListViewItem item = null;
-			// Both this array and the saved selection hold at most 500 items; selecting more than
-			// 500 devices goes past the end of the array.
-			ListViewItem[] item1 = new ListViewItem[500];			
+			// Both this array and the saved selection hold at least 500 items, and more when more
+			// devices are selected.
+			ListViewItem[] item1 = new ListViewItem[Math.Max(500, listViewDevices.SelectedItems.Count)];			
 			string name = "";
 			int count=0;
 			if ( listViewDevices.SelectedItems.Count == 0 && listViewDevices.FocusedItem != null)
@@ -1248,7 +1266,7 @@ namespace SNMPDeviceConfigControl
 			int c = 0;			
 				// The selection is saved on every mouse-down, not only right clicks, because the
 				// context menu and double-click handlers read from this array.
-				selectedItem_Saved = new ListViewItem[500];
+				selectedItem_Saved = new ListViewItem[Math.Max(500, listViewDevices.SelectedItems.Count)];
 				selectedItem_Saved.Initialize();
 				selectedItem_Number = 0;
 
@@ -1341,6 +1359,10 @@ namespace SNMPDeviceConfigControl
 
 						foreach( XmlNode devLink in devLinks)
 						{
+							// The progress thread ends when the user cancels the import.
+							if ( !trd.IsAlive )
+								break;
+
 							string Community="";
 							string devMIB="";
 							string devMIBFilter="";
@@ -1365,7 +1387,7 @@ namespace SNMPDeviceConfigControl
 							{
 								// A missing attribute gives a null node and throws
 								// NullReferenceException, not FormatException; the outer catch
-								// then ends the whole import with no message.
+								// then ends the whole import with a message.
 								Port = Convert.ToInt32 (  devLink.Attributes.GetNamedItem("devPort").Value);
 							}
 							catch ( System.FormatException )
@@ -1582,8 +1604,14 @@ namespace SNMPDeviceConfigControl
 						progress.Complete();
 						this.ParentForm.ParentForm.Show();
 					}
-					catch(Exception)
+					catch(Exception ex)
 					{
+						MessageBox.Show ( ex.Message + "\nThe import was stopped.", "Error While Importing Configuration");
+
+						if( progress != null )
+							progress.Complete();
+
+						this.ParentForm.ParentForm.Show();
 					}				
 				}
 			}//if ( DialogResult.OK == openFileDialog1.ShowDialog(this) )

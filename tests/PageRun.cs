@@ -119,6 +119,40 @@ namespace SNMPDeviceConfigControl.Tests
 			form.BeginInvoke(new MethodInvoker(Find<Button>(form, button).PerformClick));
 		}
 
+		// Called from a thread of the test's own while the UI thread works: presses Cancel on the
+		// progress dialog of the page's worker thread once it shows, answers the message box that the
+		// worker then shows, waits for the worker to end and returns the message.
+		public string CancelProgress()
+		{
+			Form bar = null;
+			Until(() => (bar = (Form)Field("progress")) != null && bar.IsHandleCreated);
+			Thread worker = (Thread)Field("trd");
+			Click(bar, "buttonCancel");
+			Form box = null;
+			Until(() =>
+			{
+				// The UI thread may open or close a form while the list is copied, which leaves a gap.
+				foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+					if (form != null && form.InvokeRequired && form.Visible && MessageText(form) != null)
+						box = form;
+				return box != null;
+			});
+			box.BeginInvoke(new MethodInvoker(() => box.DialogResult = DialogResult.OK));
+			Until(() => !worker.IsAlive);
+			return MessageText(box);
+		}
+
+		private static void Until(Func<bool> done)
+		{
+			DateTime end = DateTime.Now.AddSeconds(30);
+			while (!done())
+			{
+				if (DateTime.Now > end)
+					throw new TimeoutException("the worker thread did not get there");
+				Thread.Sleep(10);
+			}
+		}
+
 		// Message boxes are noted and answered OK, or Yes when they ask.
 		private void Answer(object sender, EventArgs e)
 		{
@@ -128,15 +162,22 @@ namespace SNMPDeviceConfigControl.Tests
 					top = form;
 			if (top == null)
 				return;
-			FieldInfo text = top.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+			string text = MessageText(top);
 			if (text != null)
 			{
-				Messages.Add((string)text.GetValue(top));
+				Messages.Add(text);
 				object buttons = top.GetType().GetField("msgbox_buttons", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(top);
 				top.DialogResult = (MessageBoxButtons)buttons == MessageBoxButtons.YesNo ? DialogResult.Yes : DialogResult.OK;
 			}
 			else if (answers.Count > 0)
 				answers.Dequeue()(top);
+		}
+
+		// The text of a message box, as Mono's message box form keeps it, or null for other forms.
+		private static string MessageText(Form form)
+		{
+			FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+			return text == null ? null : (string)text.GetValue(form);
 		}
 
 		public void Dispose()

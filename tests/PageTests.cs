@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using Xunit;
@@ -31,6 +32,7 @@ namespace SNMPDeviceConfigControl.Tests
 		{
 			string mibs = "{dir}/Devices/SAMPLE-MIB.txt&#xD;&#xA;{dir}/Devices/MISSING-MIB";
 			string dat = "<SNMP>" + Device("Router1", "192.0.2.1", "1.3.6.1.4.1.9.1.1", "", mibs, -1)
+				+ Device("Broken", "192.0.2.7", "1.7", "").Replace("PingRate=\"0\"", "PingRate=\"x\"")
 				+ Device("Switch5", "192.0.2.5", "1.3.6.1.4.1.9.5", "Edge switch", "{dir}/Devices/SAMPLE-MIB.txt")
 				+ Device("Renamed", "192.0.2.1", "1.3.6.1.4.1.9.1.2", "Filled in") + "</SNMP>";
 			PageRun.Run(dat, run =>
@@ -39,6 +41,7 @@ namespace SNMPDeviceConfigControl.Tests
 				Assert.Equal(new[] { "Router1", "Yes", "192.0.2.1", "1.3.6.1.4.1.9.1.2", "Filled in" }, run.Row(run.Item("192.0.2.1").Index));
 				Assert.Equal(new[] { "Switch5", "No", "192.0.2.5", "1.3.6.1.4.1.9.5", "Edge switch" }, run.Row(run.Item("192.0.2.5").Index));
 				Assert.Contains(run.Messages, m => m.Contains("MISSING-MIB"));
+				Assert.Contains(run.Messages, m => m.StartsWith("Could not read a device in SNMP.dat") && m.Contains("Broken"));
 
 				Assert.Equal(2, run.Dat.Split(new[] { "<SNMPDevice" }, StringSplitOptions.None).Length - 1);
 				XmlElement router = Saved(run, "192.0.2.1");
@@ -139,27 +142,39 @@ namespace SNMPDeviceConfigControl.Tests
 			});
 		}
 
+		private static string Link(string address, string name, string port, string mib = "")
+		{
+			return "<CSnmpDevLink devAddr=\"" + address + "\" name=\"" + name + "\"" + port + " commTimeOut=\"20\" pingRate=\"5\" commRetries=\"2\" maxItemsPerMsg=\"20\""
+				+ " listen=\"0\" readOnly=\"-1\" writeOnly=\"0\" readWrite=\"0\" notify=\"0\" deprecated=\"0\" obsolete=\"-1\" community=\"public\" devMIB=\"" + mib + "\" devMIBFilter=\"sys\" description=\"\"/>";
+		}
+
+		// Imports the given file through the page's file dialog.
+		private static void Import(PageRun run, string config)
+		{
+			string file = Path.Combine(run.Dir, "legacy.xml");
+			File.WriteAllText(file, config);
+			// The dialog opens in the run's folder; elsewhere it may first say that its folder is missing.
+			((OpenFileDialog)run.Field("openFileDialog1")).InitialDirectory = run.Dir;
+			run.Then(form =>
+			{
+				foreach (Control control in form.Controls)
+					if (control.GetType() == typeof(ComboBox) && ((ComboBox)control).DropDownStyle == ComboBoxStyle.DropDown)
+						control.Text = file;
+				foreach (Control control in form.Controls)
+					if (control is Button && control.Text == "Open")
+						form.BeginInvoke(new MethodInvoker(((Button)control).PerformClick));
+			});
+			((Button)run.Field("btnImportConfig")).PerformClick();
+		}
+
 		[Fact]
 		public void ImportTakesTheSettingsOfEachAnsweringDevice()
 		{
 			string mib = "{dir}/Devices/SAMPLE-MIB.txt";
 			PageRun.Run("<SNMP>" + Device("Router1", "192.0.2.1", "1.3.6.1.4.1.9.1.1", "Core router", mib, -1) + "</SNMP>", run =>
 			{
-				string file = Path.Combine(run.Dir, "legacy.xml");
-				File.WriteAllText(file, "<Config>"
-					+ "<CSnmpDevLink devAddr=\"192.0.2.10\" name=\"FloorSwitch\" devPort=\"1161\" commTimeOut=\"20\" pingRate=\"5\" commRetries=\"2\" maxItemsPerMsg=\"20\" listen=\"0\" readOnly=\"-1\" writeOnly=\"0\" readWrite=\"0\" notify=\"0\" deprecated=\"0\" obsolete=\"-1\" community=\"public\" devMIB=\"" + run.Dir + "/Devices/SAMPLE-MIB.txt\" devMIBFilter=\"sys\" description=\"\"/>"
-					+ "<CSnmpDevLink devAddr=\"192.0.2.99\" name=\"Ghost\" devPort=\"161\" commTimeOut=\"20\" pingRate=\"5\" commRetries=\"2\" maxItemsPerMsg=\"20\" listen=\"0\" readOnly=\"0\" writeOnly=\"0\" readWrite=\"0\" notify=\"0\" deprecated=\"0\" obsolete=\"0\" community=\"public\" devMIB=\"\" devMIBFilter=\"\" description=\"none\"/>"
-					+ "</Config>");
-				run.Then(form =>
-				{
-					foreach (Control control in form.Controls)
-						if (control.GetType() == typeof(ComboBox) && ((ComboBox)control).DropDownStyle == ComboBoxStyle.DropDown)
-							control.Text = file;
-					foreach (Control control in form.Controls)
-						if (control is Button && control.Text == "Open")
-							form.BeginInvoke(new MethodInvoker(((Button)control).PerformClick));
-				});
-				((Button)run.Field("btnImportConfig")).PerformClick();
+				Import(run, "<Config>" + Link("192.0.2.10", "FloorSwitch", " devPort=\"1161\"", run.Dir + "/Devices/SAMPLE-MIB.txt")
+					+ Link("192.0.2.99", "Ghost", " devPort=\"161\"") + "</Config>");
 
 				Assert.Equal(new[] { "Failed to import SNMP device at address [192.0.2.99].  Please make sure the device is reachable and configurable." }, run.Messages);
 				Assert.Null(run.Item("192.0.2.99"));
@@ -174,6 +189,34 @@ namespace SNMPDeviceConfigControl.Tests
 				Assert.Equal("sys", saved.GetAttribute("MIBFilter"));
 				Assert.Equal(run.Dir + "/Devices/SAMPLE-MIB.txt", saved.GetAttribute("MIB"));
 				Assert.True(run.Page.ParentForm.ParentForm.Visible);
+			});
+		}
+
+		[Fact]
+		public void ImportStopsAtCancelAndWithAMessageOnAnEntryWithoutPort()
+		{
+			PageRun.Run(TwoDevices, run =>
+			{
+				// Cancel pressed while the server waits on a silent first device stops the import there.
+				string said = null;
+				Thread cancel = new Thread(() => said = run.CancelProgress());
+				cancel.Start();
+				Import(run, "<Config>" + Link("192.0.2.99", "Silent", " devPort=\"161\"").Replace("commTimeOut=\"20\"", "commTimeOut=\"3000\"")
+					+ Link("192.0.2.40", "Printer", " devPort=\"161\"") + "</Config>");
+				cancel.Join();
+
+				Assert.Equal("Discovery Cancelled", said);
+				Assert.Null(run.Item("192.0.2.40"));
+				Assert.Null(Saved(run, "192.0.2.40"));
+				Assert.True(run.Page.ParentForm.ParentForm.Visible);
+
+				Import(run, "<Config>" + Link("192.0.2.10", "FloorSwitch", " devPort=\"1161\"") + Link("192.0.2.40", "NoPort", "") + "</Config>");
+
+				Assert.Contains(run.Messages, m => m.EndsWith("The import was stopped."));
+				Assert.True(((Thread)run.Field("trd")).Join(5000));
+				Assert.True(run.Page.ParentForm.ParentForm.Visible);
+				Assert.Equal("FloorSwitch", run.Item("192.0.2.10").Text);
+				Assert.Null(run.Item("192.0.2.40"));
 			});
 		}
 
@@ -220,6 +263,13 @@ namespace SNMPDeviceConfigControl.Tests
 				Assert.Equal(2, opened);
 				Assert.Contains("Device Name already exists", run.Messages);
 				Assert.Equal("Switch-A", run.Item("192.0.2.5").Text);
+
+				// The refused name is gone with the Cancel: the next save, here a removal, keeps the old one.
+				run.List.SelectedItems.Clear();
+				run.Item("192.0.2.1").Selected = true;
+				run.Then(form => PageRun.Click(form, "buttonOK"));
+				((Button)run.Field("removeDevLink")).PerformClick();
+				Assert.Null(Saved(run, "192.0.2.1"));
 				Assert.Equal("Switch-A", Saved(run, "192.0.2.5").GetAttribute("DeviceName"));
 			});
 		}
