@@ -40,7 +40,7 @@ namespace SNMPDeviceConfigControl
 		private MenuItem miRemove;
 		private ListViewItem[] selectedItem_Saved;
 		private int selectedItem_Number = 0;
-		private bool bMenulItemClick = false;
+		private bool bMenuItemClick = false;
 
 
 		#endregion Designer Stuff
@@ -138,7 +138,7 @@ namespace SNMPDeviceConfigControl
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.bMenulItemClick = false;
+			this.bMenuItemClick = false;
 			this.components = new System.ComponentModel.Container();
 			this.button1 = new System.Windows.Forms.Button();
 			this.label1 = new System.Windows.Forms.Label();
@@ -699,10 +699,10 @@ namespace SNMPDeviceConfigControl
 				// attribute; on any failure installPath keeps its earlier value, and stays null on
 				// the first call, in which case nothing is saved.
 				string str = (string)paramOut[0];
-				XmlDocument Doc1 = new XmlDocument();
-				Doc1.LoadXml(str);
-				XmlNode Root1 = Doc1.FirstChild;
-				installPath = Root1.Attributes.GetNamedItem("InstallPath").Value;
+				XmlDocument Doc = new XmlDocument();
+				Doc.LoadXml(str);
+				XmlNode Root = Doc.FirstChild;
+				installPath = Root.Attributes.GetNamedItem("InstallPath").Value;
 			}
 			catch{
 				// Error thrown when the configuration fails
@@ -935,25 +935,25 @@ namespace SNMPDeviceConfigControl
 			ListViewItem item = null;
 			// Both this array and the saved selection hold at least 500 items, and more when more
 			// devices are selected.
-			ListViewItem[] item1 = new ListViewItem[Math.Max(500, listViewDevices.SelectedItems.Count)];			
+			ListViewItem[] itemsToRemove = new ListViewItem[Math.Max(500, listViewDevices.SelectedItems.Count)];			
 			string name = "";
 			int count=0;
 			if ( listViewDevices.SelectedItems.Count == 0 && listViewDevices.FocusedItem != null)
 			{
 				item = listViewDevices.FocusedItem;
-				item1[0] = item;
+				itemsToRemove[0] = item;
 				name = item.Text + "  ";
 				count = 1;
 			} 
 			else 
 			{
 				// Change behavior depending on whether the context menu was used.
-				if( selectedItem_Number == 0 || !bMenulItemClick)
+				if( selectedItem_Number == 0 || !bMenuItemClick)
 				{
 					for (int c = 0; c < listViewDevices.SelectedItems.Count; c++)
 					{
-						item1[c] = listViewDevices.SelectedItems[c];							
-						name = name + item1[c].Text + "  ";					
+						itemsToRemove[c] = listViewDevices.SelectedItems[c];							
+						name = name + itemsToRemove[c].Text + "  ";					
 					}
 					count = listViewDevices.SelectedItems.Count;
 						
@@ -979,11 +979,11 @@ namespace SNMPDeviceConfigControl
 			{	
 					for ( int i = 0; i < count; i++ )
 					{		
-						if ( selectedItem_Number == 0 || !bMenulItemClick)
+						if ( selectedItem_Number == 0 || !bMenuItemClick)
 						{
-							string address = item1[i].SubItems[2].Text;
+							string address = itemsToRemove[i].SubItems[2].Text;
 							addressToSNMPDevice.Remove(address);
-							item1[i].Remove();
+							itemsToRemove[i].Remove();
 						}						 
 						else
 						{								
@@ -1051,7 +1051,7 @@ namespace SNMPDeviceConfigControl
 					XmlDataDocument Doc = new XmlDataDocument();
 					Doc.LoadXml("<SNMP/>");
 
-					ContolsToXML(range, Doc, inParams);
+					ControlsToXML(range, Doc, inParams);
 
 					this.Cursor = Cursors.WaitCursor;
 													
@@ -1153,7 +1153,7 @@ namespace SNMPDeviceConfigControl
 		/// are what the Discover call reads. inParams must be empty on entry: the first Add puts
 		/// the XML at index 0, and each step after that overwrites index 0 with the fuller XML.
 		/// </summary>
-		private void ContolsToXML(IPRange rangeInfo, XmlDataDocument Doc, ArrayList inParams)
+		private void ControlsToXML(IPRange rangeInfo, XmlDataDocument Doc, ArrayList inParams)
 		{
 			string StartOctet1 = rangeInfo.StartOctet1.ToString();
 			string StartOctet2 = rangeInfo.StartOctet2.ToString();
@@ -1220,7 +1220,7 @@ namespace SNMPDeviceConfigControl
 			att.Value = COM;
 			Doc.FirstChild.Attributes.Append(att);
 			inParams[0] = Doc.OuterXml;
-		}//end ContolsToXML
+		}//end ControlsToXML
 
 		#region Sort by column header
 
@@ -1302,9 +1302,9 @@ namespace SNMPDeviceConfigControl
 		{
 			// The flag tells removeDevLink_Click to use the saved selection; it is cleared after
 			// the call returns.
-			bMenulItemClick = true;
+			bMenuItemClick = true;
 			removeDevLink_Click(sender, e);
-			bMenulItemClick = false;
+			bMenuItemClick = false;
 		}//miRemove_Click
 
 		private void listViewDevices_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
@@ -1319,8 +1319,8 @@ namespace SNMPDeviceConfigControl
 			this.Cursor = Cursors.WaitCursor;
 
 			string path = "";
-			ArrayList outParam = new ArrayList();
-			ArrayList outQQOps = new ArrayList();
+			ArrayList progressInParams = new ArrayList();
+			ArrayList progressOutParams = new ArrayList();
 			ArrayList inParam = new ArrayList();
 
 			ArrayList outParams = new ArrayList();
@@ -1517,7 +1517,7 @@ namespace SNMPDeviceConfigControl
 							IPRange RangeInfo = new IPRange(Address, Address, Timeout, Community, 1000);
 							XmlDataDocument LocalDoc = new XmlDataDocument();
 							LocalDoc.LoadXml("<SNMP/>");
-							ContolsToXML( RangeInfo, LocalDoc, inParam);
+							ControlsToXML( RangeInfo, LocalDoc, inParam);
 
 							//Determine if desired devices already exists
 							SNMPDevice theDevice = (SNMPDevice)addressToSNMPDevice[Address];
@@ -1531,15 +1531,15 @@ namespace SNMPDeviceConfigControl
 							}
 
 							container.RPCCall ( "Discover", inParam, ref outParams );
-							container.RPCCall( "GetDiscoveryProgress", outParam, ref outQQOps );
+							container.RPCCall( "GetDiscoveryProgress", progressInParams, ref progressOutParams );
 							
 							// This polls with no pause until the server reports at least one
 							// address done.
-							while ( Convert.ToInt32((string)outQQOps[0]) < 1 )
+							while ( Convert.ToInt32((string)progressOutParams[0]) < 1 )
 							{
-								outParam.Clear();
-								outQQOps.Clear();
-								container.RPCCall( "GetDiscoveryProgress", outParam, ref outQQOps );
+								progressInParams.Clear();
+								progressOutParams.Clear();
+								container.RPCCall( "GetDiscoveryProgress", progressInParams, ref progressOutParams );
 							}//end while
 
 							// The reload picks up the device the server found; if there is none at
@@ -1590,9 +1590,9 @@ namespace SNMPDeviceConfigControl
 								if( progress != null )
 									progress.SetValue( progressCount );
 								
-								outParam.Clear();
-								outQQOps.Clear();
-								// inParam must be empty before the next ContolsToXML call, which
+								progressInParams.Clear();
+								progressOutParams.Clear();
+								// inParam must be empty before the next ControlsToXML call, which
 								// adds its XML at index 0.
 								inParam.Clear();
 								outParams.Clear();						
