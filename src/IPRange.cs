@@ -44,18 +44,18 @@ namespace SNMPDeviceConfigControl
             string[] tokenStartAddress = strStartAddress.Split(new Char[] { '.' }, 4);
             // Fewer than four parts throws IndexOutOfRangeException, and a null address throws
             // NullReferenceException at the Split call.
-            StartOctet1 = System.Convert.ToInt32(tokenStartAddress[0].ToString());
-            StartOctet2 = System.Convert.ToInt32(tokenStartAddress[1].ToString());
-            StartOctet3 = System.Convert.ToInt32(tokenStartAddress[2].ToString());
+            StartOctet1 = System.Convert.ToInt32(tokenStartAddress[0]);
+            StartOctet2 = System.Convert.ToInt32(tokenStartAddress[1]);
+            StartOctet3 = System.Convert.ToInt32(tokenStartAddress[2]);
             // Octet values are not limited to 0-255, so "300" is stored as 300 and a negative
             // number is kept as is.
-            StartOctet4 = System.Convert.ToInt32(tokenStartAddress[3].ToString());
+            StartOctet4 = System.Convert.ToInt32(tokenStartAddress[3]);
 
             string[] tokenEndAddress = strEndAddress.Split(new Char[] { '.' }, 4);
-            EndOctet1 = System.Convert.ToInt32(tokenEndAddress[0].ToString());
-            EndOctet2 = System.Convert.ToInt32(tokenEndAddress[1].ToString());
-            EndOctet3 = System.Convert.ToInt32(tokenEndAddress[2].ToString());
-            EndOctet4 = System.Convert.ToInt32(tokenEndAddress[3].ToString());
+            EndOctet1 = System.Convert.ToInt32(tokenEndAddress[0]);
+            EndOctet2 = System.Convert.ToInt32(tokenEndAddress[1]);
+            EndOctet3 = System.Convert.ToInt32(tokenEndAddress[2]);
+            EndOctet4 = System.Convert.ToInt32(tokenEndAddress[3]);
             // Start and end are not compared, so a range whose end comes before its start is
             // accepted.
             CommTimeout = iTimeOut;

@@ -597,17 +597,17 @@ namespace SNMPDeviceConfigControl
 									// "a\r\nb\r\nc".
 									if (  cnt < validcnt-1 )
 									{
-										newMIB += "" + s + "\r\n";
+										newMIB += s + "\r\n";
 									}
 									else if ( cnt == validcnt-1 )
 									{
-										newMIB += "" + s;
+										newMIB += s;
 									}
 
 									cnt++;
 								}
 								else if ( s.Length != 0)
-									MessageBox.Show("" + s + "file doesnt exit!");
+									MessageBox.Show(s + "file doesnt exit!");
 							}
 
 							MIB = newMIB;
@@ -622,7 +622,7 @@ namespace SNMPDeviceConfigControl
 
 						// The device address is the key; only the first device seen at an address is
 						// added, and only if it has a non-empty object identifier.
-						if( (SNMPDevice)addressToSNMPDevice[device.Address] == null )
+						if( addressToSNMPDevice[device.Address] == null )
 						{
 							// Only add new devices to the list once we have a valid device object
 							if ( device.DeviceObj.Length != 0 ) 
@@ -806,7 +806,7 @@ namespace SNMPDeviceConfigControl
 					DevElement.Attributes.Append(Doc.CreateAttribute("Address"));
 					// These attribute names must match the ones ReadOptions reads, or a device
 					// written here cannot be loaded again.
-					DevElement.Attributes.GetNamedItem("Address").Value = dev.Address.ToString();
+					DevElement.Attributes.GetNamedItem("Address").Value = dev.Address;
 					DevElement.Attributes.Append(Doc.CreateAttribute("DevicePort"));
 					DevElement.Attributes.GetNamedItem("DevicePort").Value = dev.DevicePort.ToString();
 					DevElement.Attributes.Append(Doc.CreateAttribute("CommTimeOut"));
@@ -1155,69 +1155,56 @@ namespace SNMPDeviceConfigControl
 		/// </summary>
 		private void ControlsToXML(IPRange rangeInfo, XmlDataDocument Doc, ArrayList inParams)
 		{
-			string StartOctet1 = rangeInfo.StartOctet1.ToString();
-			string StartOctet2 = rangeInfo.StartOctet2.ToString();
-			string StartOctet3 = rangeInfo.StartOctet3.ToString();
-			string StartOctet4 = rangeInfo.StartOctet4.ToString();
-																							
-			string EndOctet1 = rangeInfo.EndOctet1.ToString();
-			string EndOctet2 = rangeInfo.EndOctet2.ToString();
-			string EndOctet3 = rangeInfo.EndOctet3.ToString();
-			string EndOctet4 = rangeInfo.EndOctet4.ToString();
-
-			string COM = rangeInfo.Community.ToString();
-			string TO = rangeInfo.CommTimeout.ToString();
-
 			XmlAttribute att;
 
 			// update the attributes
 			att = Doc.CreateAttribute("StartOctet1");
-			att.Value = StartOctet1;
+			att.Value = rangeInfo.StartOctet1.ToString();
 			Doc.FirstChild.Attributes.Append(att);
 			inParams.Add(Doc.OuterXml);
 
 			att = Doc.CreateAttribute("StartOctet2");
-			att.Value = StartOctet2;
+			att.Value = rangeInfo.StartOctet2.ToString();
 			Doc.FirstChild.Attributes.Append(att);
 			inParams[0] = Doc.OuterXml;
 
 			att = Doc.CreateAttribute("StartOctet3");
-			att.Value = StartOctet3;
+			att.Value = rangeInfo.StartOctet3.ToString();
 			Doc.FirstChild.Attributes.Append(att);
 			inParams[0] = Doc.OuterXml;
 
 			att = Doc.CreateAttribute("StartOctet4");
-			att.Value = StartOctet4;
+			att.Value = rangeInfo.StartOctet4.ToString();
 			Doc.FirstChild.Attributes.Append(att);
 			inParams[0] = Doc.OuterXml;
 
 			att = Doc.CreateAttribute("EndOctet1");
-			att.Value = EndOctet1;
+			att.Value = rangeInfo.EndOctet1.ToString();
 			Doc.FirstChild.Attributes.Append(att);
 			inParams[0] = Doc.OuterXml;
 
 			att = Doc.CreateAttribute("EndOctet2");
-			att.Value = EndOctet2;
+			att.Value = rangeInfo.EndOctet2.ToString();
 			Doc.FirstChild.Attributes.Append(att);
 			inParams[0] = Doc.OuterXml;
 
 			att = Doc.CreateAttribute("EndOctet3");
-			att.Value = EndOctet3;
+			att.Value = rangeInfo.EndOctet3.ToString();
 			Doc.FirstChild.Attributes.Append(att);
 			inParams[0] = Doc.OuterXml;
 
 			att = Doc.CreateAttribute("EndOctet4");
-			att.Value = EndOctet4;
+			att.Value = rangeInfo.EndOctet4.ToString();
 			Doc.FirstChild.Attributes.Append(att);
 			inParams[0] = Doc.OuterXml;
 
 			att = Doc.CreateAttribute("Timeout");
-			att.Value = TO;
+			att.Value = rangeInfo.CommTimeout.ToString();
 			Doc.FirstChild.Attributes.Append(att);
 			inParams[0] = Doc.OuterXml;
 
 			att = Doc.CreateAttribute("Community");
-			att.Value = COM;
+			att.Value = rangeInfo.Community;
 			Doc.FirstChild.Attributes.Append(att);
 			inParams[0] = Doc.OuterXml;
 		}//end ControlsToXML
